@@ -108,12 +108,12 @@ public class AIControllerRandomWalk {
                 timer = 0;
             }
 
-            // Exactly one side lacks ground; both branches apply the same left turn.
+            // Exactly one side lacks ground: turn away from that side.
             if (isHitLeft ^ isHitRight) {
                 if (!isHitLeft) {
                     input.Direction = leftTurn * input.Direction;
                 } else {
-                    input.Direction = leftTurn * input.Direction;
+                    input.Direction = rightTurn * input.Direction;
                 }
             }
 
