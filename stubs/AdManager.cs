@@ -20,22 +20,24 @@ namespace HyperCasual.Ads {
         public void preloadRewardAd() { rewardLoaded = true; }
 
         public void ShowInterstitialWithKey(AdShowListener listener, string key) {
-            if (!interstitialLoaded) {
-                listener.onErrorListener?.Invoke(key, "interstitial not loaded");
-                return;
+            if (UseUp(ref interstitialLoaded, listener, key)) {
+                listener.onCloseListener?.Invoke(key);
             }
-            interstitialLoaded = false;
-            listener.onCloseListener?.Invoke(key);
         }
 
         public void ShowRewardBasedVideoWithKey(AdShowListener listener, string key) {
-            if (!rewardLoaded) {
-                listener.onErrorListener?.Invoke(key, "rewarded video not loaded");
-                return;
+            if (UseUp(ref rewardLoaded, listener, key)) {
+                listener.onCompleteListener?.Invoke(key);
+                listener.onCloseListener?.Invoke(key);
             }
-            rewardLoaded = false;
-            listener.onCompleteListener?.Invoke(key);
-            listener.onCloseListener?.Invoke(key);
+        }
+
+        // A show uses the loaded ad up; with none loaded the listener hears of the error.
+        private static bool UseUp(ref bool loaded, AdShowListener listener, string key) {
+            var wasLoaded = loaded;
+            loaded = false;
+            if (!wasLoaded) listener.onErrorListener?.Invoke(key, "ad not loaded");
+            return wasLoaded;
         }
 
         public void OnInterstitialDismissed() {
