@@ -132,7 +132,6 @@ namespace UnityEngine {
     public class Object {
         public string name;
 
-        // Unlike the engine's default, this one also finds inactive objects when asked.
         public static T FindObjectOfType<T>(bool includeInactive = false) where T : Object => FindObjectsOfType<T>(includeInactive).FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object {
