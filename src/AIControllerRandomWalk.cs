@@ -44,8 +44,8 @@ public class AIControllerRandomWalk {
         AvoidFalling();
     }
     
-    private readonly Quaternion leftTurn  = Quaternion.Euler(0, 5, 0);
-    private Quaternion rightTurn = Quaternion.Euler(0, -5, 0);
+    private readonly Quaternion rightTurn = Quaternion.Euler(0, 5, 0);
+    private Quaternion leftTurn = Quaternion.Euler(0, -5, 0);
     private int layerMask;
 
     protected virtual void UpdateAiStatus() {
@@ -71,39 +71,39 @@ public class AIControllerRandomWalk {
         RaycastHit hit;
 
         // 前方及左右两侧向下射线，是否遇到地面，没有就说明有掉入陷阱风险
-        bool isHitFont = Physics.Raycast(start + dir * 3, Vector3.down, out hit, 1, layerMask);
+        bool isHitFront = Physics.Raycast(start + dir * 3, Vector3.down, out hit, 1, layerMask);
         bool isHitLeft = Physics.Raycast(start - input.transform.right * 3, Vector3.down, out hit, 1, layerMask);
         bool isHitRight = Physics.Raycast(start + input.transform.right * 3, Vector3.down, out hit, 1, layerMask);
 
         // With no ground ahead or to either side, farther, longer rays decide between turning 90
         // degrees and a gentle 5-degree correction.
-        if (!isHitFont && !isHitLeft && !isHitRight) {
+        if (!isHitFront && !isHitLeft && !isHitRight) {
             // 如果前进方向，左右两侧，都没有地面时，说明走入死胡同，需要调头
             start = start + dir * 5;
-            bool isBackHitFont = Physics.Raycast(start + dir * 3, Vector3.down, out hit, 10, layerMask);
+            bool isBackHitFront = Physics.Raycast(start + dir * 3, Vector3.down, out hit, 10, layerMask);
             bool isBackHitLeft = Physics.Raycast(start - input.transform.right * 6, Vector3.down, out hit, 10, layerMask);
             bool isBackHitRight = Physics.Raycast(start + input.transform.right * 6, Vector3.down, out hit, 10, layerMask);
-            if (!isBackHitFont && !isBackHitLeft && !isBackHitRight) {
+            if (!isBackHitFront && !isBackHitLeft && !isBackHitRight) {
                 input.Direction = Quaternion.Euler(0, 90, 0) * input.Direction;
             } else if (isBackHitLeft ^ isBackHitRight) {
                 if (isBackHitLeft) {
-                    input.Direction = leftTurn * input.Direction;
+                    input.Direction = rightTurn * input.Direction;
                 }
                 if (isBackHitRight) {
-                    input.Direction = rightTurn * input.Direction;
+                    input.Direction = leftTurn * input.Direction;
                 }
             }
         } else {
 
             // Ground is missing only straight ahead: rotate the direction 90 degrees to a random
             // side and restart the decision timer so the turn is not overwritten at once.
-            if (!isHitFont) {
+            if (!isHitFront) {
                 // 左右两侧转向
                 var isLeft = UnityEngine.Random.value < 0.5f;
                 var dirPos = input.Direction;
-                var z = dirPos.x;
+                var x = dirPos.x;
                 dirPos.x = (isLeft ? -1 : 1) * dirPos.z;
-                dirPos.z = (isLeft ? 1 : -1) * z;
+                dirPos.z = (isLeft ? 1 : -1) * x;
                 input.Direction = dirPos;
                 timer = 0;
             }
@@ -111,9 +111,9 @@ public class AIControllerRandomWalk {
             // Exactly one side lacks ground: turn away from that side.
             if (isHitLeft ^ isHitRight) {
                 if (!isHitLeft) {
-                    input.Direction = leftTurn * input.Direction;
-                } else {
                     input.Direction = rightTurn * input.Direction;
+                } else {
+                    input.Direction = leftTurn * input.Direction;
                 }
             }
 
