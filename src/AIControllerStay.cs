@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class AIControllerStay : AIControllerRandomWalk {
     public override void Update() {
-        // Vector2.zero converts implicitly to a zero Vector3.
-        input.Direction = Vector2.zero;;
+        input.Direction = Vector3.zero;
     }
 }
