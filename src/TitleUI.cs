@@ -70,9 +70,9 @@ public class TitleUI : SingletonMonoBehaviour<TitleUI>
             {
                 // Shift the viewer up by one unit, then tween back to the original Y so it bounces
                 // into its saved position.
-                var y = ExtendLifeViewer.transform.position;
-                ExtendLifeViewer.transform.position = y + Vector3.up * 1f;
-                ExtendLifeViewer.transform.DOMoveY(y.y, 1.2f).SetEase(Ease.OutElastic);
+                var position = ExtendLifeViewer.transform.position;
+                ExtendLifeViewer.transform.position = position + Vector3.up * 1f;
+                ExtendLifeViewer.transform.DOMoveY(position.y, 1.2f).SetEase(Ease.OutElastic);
             }
             
             _tryNewSkinButton.gameObject.SetActive(true);
@@ -102,10 +102,10 @@ public class TitleUI : SingletonMonoBehaviour<TitleUI>
                     // The ad callback can arrive after lives changed; granting only at zero keeps
                     // this reward from stacking onto existing lives.
                     if (Player.LifeCount != 0) return;
-                    var y = ExtendLifeViewer.transform.position;
-                    ExtendLifeViewer.transform.position = y + Vector3.up * 1f;
+                    var position = ExtendLifeViewer.transform.position;
+                    ExtendLifeViewer.transform.position = position + Vector3.up * 1f;
                     ExtendLifeViewer.SetActive(true);
-                    ExtendLifeViewer.transform.DOMoveY(y.y, 1.2f).SetEase(Ease.OutElastic);
+                    ExtendLifeViewer.transform.DOMoveY(position.y, 1.2f).SetEase(Ease.OutElastic);
                     Player.LifeCount++;
                     PreviousRewardButton.gameObject.SetActive(false);
                 },
